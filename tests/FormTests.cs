@@ -81,12 +81,14 @@ namespace MelraLio.Tests
             }
         }
 
-        [Fact]
-        public void ExitEndsTheProgram()
+        [Theory]
+        [InlineData("btnExit")]
+        [InlineData("btnExitLan")]
+        public void ExitEndsTheProgram(string exit)
         {
             var form = new Form_Wave();
             form.Show();
-            Get<Button>(form, "btnExit").PerformClick();
+            Get<Button>(form, exit).PerformClick();
             Application.DoEvents();
             Assert.True(form.IsDisposed);
         }
