@@ -22,7 +22,7 @@ namespace MelraLio.Tests
         public void LanCaptureShowsTheScreenUntilStop()
         {
             string file = Path.GetTempFileName() + ".png";
-            using (var scope = new Scope("LANTEST", 0, 0))
+            using (var scope = new Scope("LANTEST", 4, 100))
             using (var form = new Form_Wave())
             {
                 form.Show();
@@ -47,11 +47,9 @@ namespace MelraLio.Tests
                 Assert.Equal("Picture Data", form.Text);
                 Assert.True(Get<Button>(form, "btnStartLan").Enabled);
                 Assert.False(Get<CheckBox>(form, "checkBox2").Checked);
-                var image = (Bitmap)picture.Image;
+                Scope.AssertScreen((Bitmap)picture.Image);
                 using (var saved = new Bitmap(file))
-                    Assert.Equal(image.GetPixel(400, 300), saved.GetPixel(400, 300));
-                Assert.Equal(Color.FromArgb(255, 255, 14), image.GetPixel(400, 300));
-                Assert.Equal(Color.FromArgb(14, 6, 14), image.GetPixel(400, 100));
+                    Scope.AssertScreen(saved);
             }
         }
 

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
+using Xunit;
 
 namespace MelraLio.Tests
 {
@@ -41,6 +43,22 @@ namespace MelraLio.Tests
             process.WaitForExit();
         }
 
+        // A serial line at link (a pseudo-terminal, by stubs/serial/bridge.sh) to 127.0.0.1:port.
+        public static IDisposable Bridge(string link, int port)
+        {
+            string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/serial/bridge.sh");
+            var bridge = Process.Start("bash", script + " " + link + " " + port);
+            for (int i = 0; i < 100 && !File.Exists(link); i++) System.Threading.Thread.Sleep(50);
+            return new Stop(() => { bridge.Kill(); bridge.WaitForExit(); File.Delete(link); });
+        }
+
+        sealed class Stop : IDisposable
+        {
+            readonly Action stop;
+            public Stop(Action stop) { this.stop = stop; }
+            public void Dispose() { stop(); }
+        }
+
         static IEnumerable<Control> All(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
@@ -60,6 +78,13 @@ namespace MelraLio.Tests
             };
             timer.Start();
             return timer;
+        }
+
+        // The stand-in's screen: the yellow trace crosses column 400, the background is black above it.
+        public static void AssertScreen(Bitmap image)
+        {
+            Assert.Contains(Enumerable.Range(0, 600), y => image.GetPixel(400, y) == Color.FromArgb(255, 255, 14));
+            Assert.Equal(Color.FromArgb(14, 6, 14), image.GetPixel(400, 50));
         }
 
         // Answers a file dialog with the given path.
