@@ -11,7 +11,8 @@ using Xunit;
 
 namespace MelraLio.Tests
 {
-    // Starts the oscilloscope stand-in (stubs/Scope) on a free loopback port.
+    // Starts the oscilloscope stand-in (stubs/Scope) on a free loopback port;
+    // with it, the serial bridge to it and the answers to the program's dialogs.
     sealed class Scope : IDisposable
     {
         public readonly int Port = FreePort();
@@ -71,10 +72,7 @@ namespace MelraLio.Tests
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (f != main)
-                    {
-                        answer(f);
-                    }
+                    if (f != main) answer(f);
             };
             timer.Start();
             return timer;
