@@ -20,7 +20,7 @@ namespace MelraLio.Tests
         static void Session(Form_Wave form, Func<bool> step)
         {
             form.Show();
-            Get<ComboBox>(form, "cmbCOMPorts").SelectedItem = Link + ": Communications Port (" + Link + ")";
+            Get<ComboBox>(form, "cmbCOMPorts").SelectedItem = Item(Link);
             var timer = new Timer { Interval = 10 };
             timer.Tick += (s, e) =>
             {
@@ -97,14 +97,12 @@ namespace MelraLio.Tests
             using (Scope.Bridge(Link, scope.Port))
             using (var form = new Form_Wave())
             {
-                var picture = Get<PictureBox>(form, "pictureBox1");
                 var save = Get<CheckBox>(form, "checkBox1");
                 var watch = Scope.Watch(form, f => Scope.SaveAs(f, file));
                 Session(form, () =>
                 {
                     var readPict = Get<Button>(form, "btnReadPict");
                     if (!readPict.Enabled) return false;
-                    picture.Image = null;
                     save.Checked = true;
                     readPict.PerformClick();
                     return true;

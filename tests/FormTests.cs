@@ -17,6 +17,12 @@ namespace MelraLio.Tests
             return (T)form.Controls[name];
         }
 
+        // How the COM PORT box lists a serial device (the WMI stand-in's name for it).
+        internal static string Item(string port)
+        {
+            return port + ": Communications Port (" + port + ")";
+        }
+
         static void Raise(Control control, string method)
         {
             typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)
@@ -30,7 +36,7 @@ namespace MelraLio.Tests
             {
                 form.Show();
                 var ports = Get<ComboBox>(form, "cmbCOMPorts");
-                var expected = SerialPort.GetPortNames().Select(p => p + ": Communications Port (" + p + ")").OrderBy(s => s, StringComparer.CurrentCulture);
+                var expected = SerialPort.GetPortNames().Select(Item).OrderBy(s => s, StringComparer.CurrentCulture);
                 Assert.Equal(expected, ports.Items.Cast<string>());
                 Assert.Equal(0, ports.SelectedIndex);
                 Assert.True(Get<Button>(form, "BtnOpenDev").Enabled);
@@ -46,7 +52,7 @@ namespace MelraLio.Tests
                 form.Show();
                 var ports = Get<ComboBox>(form, "cmbCOMPorts");
                 var reload = Get<Button>(form, "btnReloadCom");
-                string item = link + ": Communications Port (" + link + ")";
+                string item = Item(link);
                 Assert.DoesNotContain(item, ports.Items.Cast<string>());
                 System.Diagnostics.Process.Start("ln", "-s /dev/null " + link).WaitForExit();
                 try
