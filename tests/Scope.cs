@@ -18,10 +18,11 @@ namespace MelraLio.Tests
         public readonly int Port = FreePort();
         readonly Process process;
 
-        public Scope(string model, int cycles, int amplitude)
+        // more: the stand-in's further arguments (memory length, "slow").
+        public Scope(string model, int cycles, int amplitude, string more = "")
         {
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Scope.exe");
-            process = Process.Start(new ProcessStartInfo("mono", exe + " " + Port + " " + model + " " + cycles + " " + amplitude)
+            process = Process.Start(new ProcessStartInfo("mono", exe + " " + Port + " " + model + " " + cycles + " " + amplitude + " " + more)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -36,6 +37,12 @@ namespace MelraLio.Tests
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
             return port;
+        }
+
+        // The device falls silent: its process is stopped, its connections stay open.
+        public void Pause()
+        {
+            Process.Start("kill", "-STOP " + process.Id).WaitForExit();
         }
 
         public void Dispose()
@@ -78,11 +85,12 @@ namespace MelraLio.Tests
             return timer;
         }
 
-        // The stand-in's screen: the yellow trace crosses column 400, the background is black above it.
+        // The stand-in's screen: the yellow trace crosses column 400, the background is black above and below it.
         public static void AssertScreen(Bitmap image)
         {
             Assert.Contains(Enumerable.Range(0, 600), y => image.GetPixel(400, y) == Color.FromArgb(255, 255, 14));
             Assert.Equal(Color.FromArgb(14, 6, 14), image.GetPixel(400, 50));
+            Assert.Equal(Color.FromArgb(14, 6, 14), image.GetPixel(400, 599));
         }
 
         // Answers a file dialog with the given path.

@@ -2,7 +2,8 @@
 // A plain TCP server on 127.0.0.1 that answers the commands Form_Wave sends:
 // *IDN?, :DISP:OUTP? (the screen, run-length RGB565), :ACQ1:MEM? (channel 1's memory),
 // :STOP, :RUN, *CLS and USBDEL ON/OFF (pacing for the serial bridge).
-// Usage: mono Scope.exe [port=3000] [model=STANDIN] [cycles=4] [amplitude=100]
+// Usage: mono Scope.exe [port=3000] [model=STANDIN] [cycles=4] [amplitude=100] [memory=10000] [slow]
+// memory: the samples of channel 1's memory; slow: every answer is paced, as with USBDEL ON.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,11 +16,13 @@ namespace MelraLio.Stubs
 {
     static class Scope
     {
-        const int MemLength = 10000, Width = 800, Height = 600;
+        const int Width = 800, Height = 600;
         const ushort Background = 0x0000, Trace = 0xFFE0; // RGB565 black, yellow
 
         static string model = "STANDIN";
         static double cycles = 4, amplitude = 100;
+        static int memLength = 10000;
+        static bool slow;
         static readonly DateTime started = DateTime.UtcNow;
         static readonly object sync = new object();
         static double? frozenPhase;
@@ -30,6 +33,8 @@ namespace MelraLio.Stubs
             if (args.Length > 1) model = args[1];
             if (args.Length > 2) cycles = double.Parse(args[2]);
             if (args.Length > 3) amplitude = double.Parse(args[3]);
+            if (args.Length > 4) memLength = int.Parse(args[4]);
+            slow = args.Length > 5 && args[5] == "slow";
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Console.WriteLine("listening on 127.0.0.1:" + port);
@@ -42,7 +47,7 @@ namespace MelraLio.Stubs
 
         static void Serve(TcpClient client)
         {
-            bool usbDelay = false;
+            bool usbDelay = slow;
             using (client)
             using (NetworkStream stream = client.GetStream())
             {
@@ -75,13 +80,13 @@ namespace MelraLio.Stubs
                     return Block(Screen(Samples()));
                 case "ACQ1:MEM?":
                     short[] samples = Samples();
-                    var mem = new byte[MemLength * 2];
-                    for (int i = 0; i < MemLength; i++)
+                    var mem = new byte[memLength * 2];
+                    for (int i = 0; i < memLength; i++)
                     {
                         mem[i * 2] = (byte)(samples[i] >> 8);
                         mem[i * 2 + 1] = (byte)samples[i];
                     }
-                    byte[] settings = Encoding.ASCII.GetBytes("Memory Length,10000;Source,CH1;Waveform Data;\n");
+                    byte[] settings = Encoding.ASCII.GetBytes("Memory Length," + memLength + ";Source,CH1;Waveform Data;\n");
                     byte[] block = Block(mem);
                     var all = new byte[settings.Length + block.Length];
                     settings.CopyTo(all, 0);
@@ -113,9 +118,9 @@ namespace MelraLio.Stubs
         {
             double phase;
             lock (sync) phase = frozenPhase ?? Phase();
-            var samples = new short[MemLength];
-            for (int i = 0; i < MemLength; i++)
-                samples[i] = (short)Math.Round(amplitude * Math.Sin(2 * Math.PI * cycles * i / MemLength + phase));
+            var samples = new short[memLength];
+            for (int i = 0; i < memLength; i++)
+                samples[i] = (short)Math.Round(amplitude * Math.Sin(2 * Math.PI * cycles * i / memLength + phase));
             return samples;
         }
 
@@ -128,7 +133,7 @@ namespace MelraLio.Stubs
             int lastY = -1;
             for (int x = 0; x < Width; x++)
             {
-                int y = Math.Max(0, Math.Min(Height - 1, Height / 2 - samples[x * MemLength / Width]));
+                int y = Math.Max(0, Math.Min(Height - 1, Height / 2 - samples[x * memLength / Width]));
                 int from = lastY < 0 ? y : Math.Min(y, lastY), to = lastY < 0 ? y : Math.Max(y, lastY);
                 for (int row = from; row <= to; row++) pixels[row * Width + x] = Trace;
                 lastY = y;
