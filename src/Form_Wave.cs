@@ -65,21 +65,21 @@ namespace MelraLio
             serialPort1.WriteTimeout = 500;
             serialPort1.ReadBufferSize = 106000;
             serialPort1.NewLine = "\n";
-            serialPort1.Open();
-            serialPort1.DiscardInBuffer();
-            cmbCOMPorts.Enabled = false;
-
-            System.Threading.Thread.Sleep(30);
-            while (serialPort1.BytesToRead != 0)
-            {
-                serialPort1.DiscardInBuffer();
-                System.Threading.Thread.Sleep(100);
-            }
-
-            serialPort1.WriteLine("*idn?");
-            System.Threading.Thread.Sleep(50);
             try
             {
+                serialPort1.Open();
+                serialPort1.DiscardInBuffer();
+                cmbCOMPorts.Enabled = false;
+
+                System.Threading.Thread.Sleep(30);
+                while (serialPort1.BytesToRead != 0)
+                {
+                    serialPort1.DiscardInBuffer();
+                    System.Threading.Thread.Sleep(100);
+                }
+
+                serialPort1.WriteLine("*idn?");
+                System.Threading.Thread.Sleep(50);
                 txtReadBuf.Text = serialPort1.ReadLine();
                 string[] ada;
                 ada = txtReadBuf.Text.Split(',');
@@ -173,18 +173,20 @@ namespace MelraLio
                 ln = System.BitConverter.ToInt16(buf, 1) - 48;
                 serialPort1.Read(buf, 0, ln);
                 rs = System.Text.Encoding.ASCII.GetString(buf);
-                ln = int.Parse(rs);
+                ln = Math.Min(int.Parse(rs), 20000);   // the block's byte count
                 txtReadBuf.Text += rs;
                 System.Windows.Forms.Application.DoEvents();
-                rc = 0; br = 0;
-                while (br < 20000)
+                rc = 0; br = 0; i = 0;
+                while (br < ln)
                 {
                     if (serialPort1.BytesToRead > 1)
                     {
-                        rc = Math.Min(serialPort1.BytesToRead, buf.Length - br);
+                        rc = Math.Min(serialPort1.BytesToRead, ln - br);
                         serialPort1.Read(buf, br, rc);
                         br += rc;
+                        i = 0;
                     }
+                    else if (++i * 50 > serialPort1.ReadTimeout) break;   // no more data
                     System.Threading.Thread.Sleep(50);
                 }
                 while (serialPort1.BytesToRead > 0)
@@ -245,10 +247,11 @@ namespace MelraLio
                 sfd.OverwritePrompt = true;
                 if (sfd.ShowDialog() == DialogResult.OK)
                 {
-                    StreamWriter wr = new StreamWriter(sfd.FileName, false, System.Text.Encoding.GetEncoding("Shift_JIS"));
-                    wr.Write(txtReadBuf.Text);
-                    wr.Write(txtReadWave.Text);
-                    wr.Close();
+                    using (StreamWriter wr = new StreamWriter(sfd.FileName, false, System.Text.Encoding.GetEncoding("Shift_JIS")))
+                    {
+                        wr.Write(txtReadBuf.Text);
+                        wr.Write(txtReadWave.Text);
+                    }
                 }
                 sfd.Dispose();
             }
@@ -353,6 +356,7 @@ namespace MelraLio
                 txtReadBuf.Text += " " + sw.Elapsed.ToString() + "\r\n";
                 btnRead.Enabled = true; btnReadPict.Enabled = true;
                 //
+                if (this.pictureBox1.Image != null) this.pictureBox1.Image.Dispose();
                 this.pictureBox1.Image = (System.Drawing.Image)bmpd;
                 //
                 if (checkBox1.Checked)

@@ -63,23 +63,33 @@ namespace MelraLio.Tests
         }
 
         [Fact]
-        public void ComStartWhereNothingAnswersShowsOpenError()
+        public void ComStartShowsOpenErrorWhereNothingAnswersOrThePortIsGone()
         {
             var silent = new TcpListener(IPAddress.Loopback, 0);
             silent.Start();
             try
             {
+                Form_Wave form;
+                string caption = null;
                 using (Scope.Bridge(Link, ((IPEndPoint)silent.LocalEndpoint).Port))
-                using (var form = new Form_Wave())
                 {
-                    string caption = null;
+                    form = new Form_Wave();
                     var watch = Scope.Watch(form, f => { caption = f.Text; f.Close(); });
                     Session(form, () => true);
+                    watch.Stop();
+                }
+                using (form)
+                {
+                    Assert.Equal("Open Error", caption);
+                    caption = null;
+                    var watch = Scope.Watch(form, f => { caption = f.Text; f.Close(); });
+                    Get<Button>(form, "BtnOpenDev").PerformClick(); // the port is unplugged now
                     watch.Stop();
 
                     Assert.Equal("Open Error", caption);
                     Assert.True(Get<Button>(form, "BtnOpenDev").Enabled);
                     Assert.True(Get<Button>(form, "btnExit").Enabled);
+                    Assert.True(Get<ComboBox>(form, "cmbCOMPorts").Enabled);
                     Assert.False(Get<Button>(form, "btnCloseDev").Enabled);
                 }
             }
@@ -115,15 +125,18 @@ namespace MelraLio.Tests
             }
         }
 
-        [Fact]
-        public void ReadWaveReadsChannelOneMemory()
+        // 5000: a device that sends fewer samples than the program reads.
+        [Theory]
+        [InlineData(10000)]
+        [InlineData(5000)]
+        public void ReadWaveReadsChannelOneMemory(int memory)
         {
             string file = Path.GetTempFileName() + ".txt";
-            using (var scope = new Scope("COMTEST", 3, 120))
+            using (var scope = new Scope("COMTEST", 3, 120, memory.ToString()))
             using (Scope.Bridge(Link, scope.Port))
             using (var form = new Form_Wave())
             {
-                short[] expected = Memory(scope.Port);
+                short[] expected = Memory(scope.Port, memory);
                 var save = Get<CheckBox>(form, "checkBox1");
                 var watch = Scope.Watch(form, f => Scope.SaveAs(f, file));
                 string settings = null;
@@ -136,14 +149,14 @@ namespace MelraLio.Tests
                     read.PerformClick();
                     save.Checked = false;
                     settings = Get<TextBox>(form, "txtReadBuf").Text;
-                    plot = (Bitmap)Get<PictureBox>(form, "pictureBox1").Image;
+                    plot = new Bitmap(Get<PictureBox>(form, "pictureBox1").Image); // the next picture disposes it
                     return true;
                 });
                 watch.Stop();
 
                 string wave = Get<TextBox>(form, "txtReadWave").Text;
-                Assert.Equal(expected.Select(v => v.ToString()), wave.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries));
-                Assert.StartsWith("Memory Length,10000;", settings);
+                Assert.Equal(expected.Select(v => v.ToString()), wave.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Take(memory));
+                Assert.StartsWith("Memory Length," + memory + ";", settings);
                 Assert.Equal(Color.Orange.ToArgb(), plot.GetPixel(125, 0).ToArgb());
                 int y = Math.Max(0, Math.Min(130, (130 - expected[4000]) / 2));
                 Assert.Equal(Color.OrangeRed.ToArgb(), plot.GetPixel(100, y).ToArgb());
@@ -151,8 +164,36 @@ namespace MelraLio.Tests
             }
         }
 
+        [Fact]
+        public void ReadWaveEndsWhenTheScopeStopsSending()
+        {
+            using (var scope = new Scope("COMTEST", 3, 120))
+            using (Scope.Bridge(Link, scope.Port))
+            using (var form = new Form_Wave())
+            {
+                var text = Get<TextBox>(form, "txtReadBuf");
+                var watch = Scope.Watch(form, f => f.Close()); // the next picture's Trance Error
+                var pause = new Timer { Interval = 10 };
+                pause.Tick += (s, e) => { if (text.Text.Contains(";20000")) { pause.Stop(); scope.Pause(); } };
+                string read = null;
+                Session(form, () =>
+                {
+                    var btn = Get<Button>(form, "btnRead");
+                    if (!btn.Enabled) return false;
+                    pause.Start(); // ticks once the block's header is read, while its data comes
+                    btn.PerformClick();
+                    read = text.Text;
+                    return true;
+                });
+                watch.Stop();
+
+                // "<settings>;20000, <bytes read>, <time>, <time>"
+                Assert.InRange(int.Parse(read.Split(',')[3]), 1, 19999);
+            }
+        }
+
         // Stops the acquisition and reads channel 1's memory from the stand-in directly.
-        static short[] Memory(int port)
+        static short[] Memory(int port, int memory)
         {
             using (var client = new TcpClient("127.0.0.1", port))
             {
@@ -160,9 +201,9 @@ namespace MelraLio.Tests
                 byte[] ask = Encoding.ASCII.GetBytes(":STOP;:ACQ1:MEM?\n");
                 stream.Write(ask, 0, ask.Length);
                 while (stream.ReadByte() != '#') { }
-                var data = new byte[6 + 20000];
+                var data = new byte[6 + memory * 2];
                 for (int n = 0; n < data.Length; ) n += stream.Read(data, n, data.Length - n);
-                return Enumerable.Range(0, 10000).Select(i => (short)(data[6 + i * 2] << 8 | data[7 + i * 2])).ToArray();
+                return Enumerable.Range(0, memory).Select(i => (short)(data[6 + i * 2] << 8 | data[7 + i * 2])).ToArray();
             }
         }
     }
