@@ -435,7 +435,7 @@ namespace MelraLio
                 SocketSendData("*IDN?" + "\n");
                 System.Threading.Thread.Sleep(500);
                 SocketReadString();
-                if (txtReadBuf.Text != "")
+                if (txtReadBuf.Text == "")
                 {
                     System.Threading.Thread.Sleep(500);
                     SocketReadString();
@@ -503,6 +503,7 @@ namespace MelraLio
             }
             catch (System.Exception)
             {
+                if (m_TcpClient != null) m_TcpClient.Close();
                 m_NetworkStream = null;
                 m_TcpClient = null;
                 return false;
@@ -511,7 +512,7 @@ namespace MelraLio
 
         private void SocketClose()
         {
-            if ((m_TcpClient != null) && m_TcpClient.Connected)
+            if (m_TcpClient != null)
             {
                 m_NetworkStream.Close();
                 m_TcpClient.Close();
@@ -559,7 +560,7 @@ namespace MelraLio
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             System.Text.Encoding enc = System.Text.Encoding.UTF8;
 
-            while (m_TcpClient.Available < len) { System.Threading.Thread.Sleep(100); }
+            while (m_TcpClient.Available < len && loopflg == 0) { System.Threading.Thread.Sleep(100); System.Windows.Forms.Application.DoEvents(); }
 
             if (m_TcpClient.Available >= len)
             {
@@ -583,7 +584,13 @@ namespace MelraLio
                         System.Threading.Thread.Sleep(50);
                         System.Windows.Forms.Application.DoEvents();
                     }
-                    m_NetworkStream.Read(rdata2, 0, len);
+                    int rd = 0;
+                    while (rd < len && loopflg == 0)
+                    {
+                        if (m_TcpClient.Available > 0) rd += m_NetworkStream.Read(rdata2, rd, len - rd);
+                        else { System.Threading.Thread.Sleep(50); System.Windows.Forms.Application.DoEvents(); }
+                    }
+                    if (rd < len) return;
 
                     System.Windows.Forms.Application.DoEvents();
                     if (m_TcpClient.Available > 0 && m_TcpClient.Available < 10) { m_NetworkStream.Read(rdata, 0, m_TcpClient.Available); }
@@ -621,6 +628,7 @@ namespace MelraLio
                                 }
                             }
                         }
+                        if (this.pictureBox1.Image != null) this.pictureBox1.Image.Dispose();
                         this.pictureBox1.Image = (System.Drawing.Image)bmpa;
                         System.Windows.Forms.Application.DoEvents();
                         if (checkBox2.Checked)

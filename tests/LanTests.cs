@@ -18,11 +18,14 @@ namespace MelraLio.Tests
             Get<TextBox>(form, "txtIPport").Text = port.ToString();
         }
 
-        [Fact]
-        public void LanCaptureShowsTheScreenUntilStop()
+        // The slow stand-in sends a larger screen in pieces over more than a second.
+        [Theory]
+        [InlineData(4, 100, "")]
+        [InlineData(8, 150, "10000 slow")]
+        public void LanCaptureShowsTheScreenUntilStop(int cycles, int amplitude, string more)
         {
             string file = Path.GetTempFileName() + ".png";
-            using (var scope = new Scope("LANTEST", 4, 100))
+            using (var scope = new Scope("LANTEST", cycles, amplitude, more))
             using (var form = new Form_Wave())
             {
                 form.Show();
@@ -50,6 +53,33 @@ namespace MelraLio.Tests
                 Scope.AssertScreen((Bitmap)picture.Image);
                 using (var saved = new Bitmap(file))
                     Scope.AssertScreen(saved);
+            }
+        }
+
+        [Fact]
+        public void LanStopEndsTheSessionWhenTheScopeFallsSilent()
+        {
+            using (var scope = new Scope("LANTEST", 4, 100))
+            using (var form = new Form_Wave())
+            {
+                form.Show();
+                Address(form, scope.Port);
+                bool paused = false;
+                var timer = new Timer { Interval = 300 };
+                timer.Tick += (s, e) =>
+                {
+                    if (Get<PictureBox>(form, "pictureBox1").Image == null) return;
+                    if (paused) Get<Button>(form, "btnStopLan").PerformClick();
+                    else scope.Pause();
+                    paused = true;
+                };
+                timer.Start();
+                Get<Button>(form, "btnStartLan").PerformClick();
+                timer.Stop();
+
+                Assert.True(paused);
+                Assert.Equal("Picture Data", form.Text);
+                Assert.True(Get<Button>(form, "btnStartLan").Enabled);
             }
         }
 
