@@ -388,6 +388,7 @@ namespace MelraLio
             List<string> pcPort = new List<string>(SerialPort.GetPortNames());
             if (pcPort.Count > 0)
             {
+                BtnOpenDev.Enabled = true;
                 //
                 var moc = new ManagementClass("Win32_SerialPort").GetInstances();
                 foreach (var ltmp in
@@ -402,7 +403,7 @@ namespace MelraLio
                     cmbCOMPorts.Items.Add(ltmp.str + ": " + ltmp.DevName);
                 }
             }
-            else
+            if (cmbCOMPorts.Items.Count == 0)
             {
                 cmbCOMPorts.Items.Add("None");
                 BtnOpenDev.Enabled = false;
