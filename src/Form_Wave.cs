@@ -115,7 +115,11 @@ namespace MelraLio
                 ReadPicture();
             }
 
-            serialPort1.WriteLine("USBDEL OFF;*cls");
+            try
+            {
+                serialPort1.WriteLine("USBDEL OFF;*cls");
+            }
+            catch (Exception) { }   // the port is gone: ReadPicture has shown it
 
             serialPort1.Close();
             cmbCOMPorts.Enabled = true;
@@ -270,11 +274,11 @@ namespace MelraLio
             //
             Stopwatch sw = Stopwatch.StartNew();
             //
-            serialPort1.DiscardInBuffer();
-            serialPort1.WriteLine(":disp:outp?");
-            btnRead.Enabled = false; btnReadPict.Enabled = false;
             try
             {
+                serialPort1.DiscardInBuffer();
+                serialPort1.WriteLine(":disp:outp?");
+                btnRead.Enabled = false; btnReadPict.Enabled = false;
                 int i, rc2, br2 = 0, rc;
                 for (i = 0; i < 100; i++)
                 {

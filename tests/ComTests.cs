@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -63,39 +64,59 @@ namespace MelraLio.Tests
         }
 
         [Fact]
-        public void ComStartShowsOpenErrorWhereNothingAnswersOrThePortIsGone()
+        public void ComStartWhereNothingAnswersShowsOpenError()
         {
             var silent = new TcpListener(IPAddress.Loopback, 0);
             silent.Start();
             try
             {
-                Form_Wave form;
-                string caption = null;
                 using (Scope.Bridge(Link, ((IPEndPoint)silent.LocalEndpoint).Port))
+                using (var form = new Form_Wave())
                 {
-                    form = new Form_Wave();
+                    string caption = null;
                     var watch = Scope.Watch(form, f => { caption = f.Text; f.Close(); });
                     Session(form, () => true);
-                    watch.Stop();
-                }
-                using (form)
-                {
-                    Assert.Equal("Open Error", caption);
-                    caption = null;
-                    var watch = Scope.Watch(form, f => { caption = f.Text; f.Close(); });
-                    Get<Button>(form, "BtnOpenDev").PerformClick(); // the port is unplugged now
                     watch.Stop();
 
                     Assert.Equal("Open Error", caption);
                     Assert.True(Get<Button>(form, "BtnOpenDev").Enabled);
                     Assert.True(Get<Button>(form, "btnExit").Enabled);
-                    Assert.True(Get<ComboBox>(form, "cmbCOMPorts").Enabled);
                     Assert.False(Get<Button>(form, "btnCloseDev").Enabled);
                 }
             }
             finally
             {
                 silent.Stop();
+            }
+        }
+
+        [Fact]
+        public void PullingThePortEndsTheCaptureAndStartThenShowsOpenError()
+        {
+            using (var scope = new Scope("COMTEST", 4, 100))
+            {
+                var bridge = Scope.Bridge(Link, scope.Port);
+                using (var form = new Form_Wave())
+                {
+                    var captions = new List<string>();
+                    var watch = Scope.Watch(form, f => { captions.Add(f.Text); f.Close(); });
+                    bool pulled = false;
+                    Session(form, () =>
+                    {
+                        if (pulled || Get<PictureBox>(form, "pictureBox1").Image == null) return false;
+                        bridge.Dispose();
+                        pulled = true;
+                        return false;
+                    });
+                    Assert.Equal(new[] { "Trance Error" }, captions);
+                    Assert.Equal("Picture Data", form.Text);
+                    Get<Button>(form, "BtnOpenDev").PerformClick();
+                    watch.Stop();
+
+                    Assert.Equal(new[] { "Trance Error", "Open Error" }, captions);
+                    Assert.True(Get<Button>(form, "BtnOpenDev").Enabled);
+                    Assert.True(Get<ComboBox>(form, "cmbCOMPorts").Enabled);
+                }
             }
         }
 
