@@ -395,16 +395,14 @@ namespace MelraLio
                 BtnOpenDev.Enabled = true;
                 //
                 var moc = new ManagementClass("Win32_SerialPort").GetInstances();
-                foreach (var ltmp in
-                    (from str in pcPort.Cast<string>()
-                     from mo in moc.Cast<ManagementObject>()
-                     select new { str, mo })
-                     .Select(e => new { e, Name = e.mo["Name"].ToString() })
-                     .Select(e => new { e, DeviceID = e.e.mo["DeviceID"].ToString() })
-                     .Where(e => Regex.IsMatch(e.e.Name, e.e.e.str + "[^0-9]"))
-                     .Select(e => new { e.e.e.str, DevName = e.e.Name }))
+                foreach (var port in
+                    from str in pcPort
+                    from mo in moc.Cast<ManagementObject>()
+                    let name = mo["Name"].ToString()
+                    where Regex.IsMatch(name, str + "[^0-9]")
+                    select new { str, DevName = name })
                 {
-                    cmbCOMPorts.Items.Add(ltmp.str + ": " + ltmp.DevName);
+                    cmbCOMPorts.Items.Add(port.str + ": " + port.DevName);
                 }
             }
             if (cmbCOMPorts.Items.Count == 0)

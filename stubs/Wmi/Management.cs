@@ -1,6 +1,6 @@
 // Stand-in for Windows' WMI (System.Management), which Mono does not implement.
 // Only what Form_Wave.ComReload calls: the Win32_SerialPort class, one instance
-// per serial port of this machine, with its Name and DeviceID.
+// per serial port of this machine, with its Name.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO.Ports;
@@ -25,7 +25,6 @@ namespace System.Management
                 {
                     var mo = new ManagementObject();
                     mo.properties["Name"] = "Communications Port (" + port + ")";
-                    mo.properties["DeviceID"] = port;
                     list.Add(mo);
                 }
             }
