@@ -236,7 +236,7 @@ namespace MelraLio
                 bmp.SetPixel(count / 40, ln, c);
                 System.Windows.Forms.Application.DoEvents();
             }
-            pictureBox1.Image = (System.Drawing.Image)bmp;
+            pictureBox1.Image = bmp;
             //
             sw.Stop();
             txtReadBuf.Text += ", " + sw.Elapsed.ToString();
@@ -361,7 +361,7 @@ namespace MelraLio
                 btnRead.Enabled = true; btnReadPict.Enabled = true;
                 //
                 if (this.pictureBox1.Image != null) this.pictureBox1.Image.Dispose();
-                this.pictureBox1.Image = (System.Drawing.Image)bmpd;
+                this.pictureBox1.Image = bmpd;
                 //
                 if (checkBox1.Checked)
                 {
@@ -632,7 +632,7 @@ namespace MelraLio
                             }
                         }
                         if (this.pictureBox1.Image != null) this.pictureBox1.Image.Dispose();
-                        this.pictureBox1.Image = (System.Drawing.Image)bmpa;
+                        this.pictureBox1.Image = bmpa;
                         System.Windows.Forms.Application.DoEvents();
                         if (checkBox2.Checked)
                         {
