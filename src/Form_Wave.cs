@@ -177,7 +177,7 @@ namespace MelraLio
                 ln = System.BitConverter.ToInt16(buf, 1) - 48;
                 serialPort1.Read(buf, 0, ln);
                 rs = System.Text.Encoding.ASCII.GetString(buf);
-                ln = Math.Min(int.Parse(rs), 20000);   // the block's byte count
+                ln = Math.Min(int.Parse(rs), mem_length * 2);   // the block's byte count
                 txtReadBuf.Text += rs;
                 System.Windows.Forms.Application.DoEvents();
                 rc = 0; br = 0; i = 0;
