@@ -316,17 +316,17 @@ namespace MelraLio
                 serialPort1.DiscardInBuffer();
                 serialPort1.DiscardOutBuffer();
 
-                int i_posx = 0, i_posy = 0, c_red, c_green, c_blue;
+                int i_posx = 0, i_posy = 0, c_red, c_green, c_blue, rgb565;
                 Bitmap bmpd = new Bitmap(800, 600);
                 System.Drawing.Color cd;
 
                 for (rc2 = 0; rc2 < ln; rc2 += 4)
                 {
                     rc = bufd[rc2 + 0] + bufd[rc2 + 1] * 256;
-                    br2 = bufd[rc2 + 2] + bufd[rc2 + 3] * 256;
-                    c_blue = (((br2 >> 0) & 31) + 1) * 8 - 1;         // blue
-                    c_green = (((br2 >> 5) & 63) + 1) * 4 - 1;        // green
-                    c_red = (((br2 >> 11) & 31) + 1) * 8 - 1;         // red
+                    rgb565 = bufd[rc2 + 2] + bufd[rc2 + 3] * 256;
+                    c_blue = (((rgb565 >> 0) & 31) + 1) * 8 - 1;         // blue
+                    c_green = (((rgb565 >> 5) & 63) + 1) * 4 - 1;        // green
+                    c_red = (((rgb565 >> 11) & 31) + 1) * 8 - 1;         // red
                     c_blue *= 2;
                     if (c_blue > 255) c_blue = 255;
                     c_green *= 2;
@@ -600,7 +600,7 @@ namespace MelraLio
                     try
                     {
                         int i_poscx = 0, i_poscy = 0, lens = 0, rccnt = 0, pixcnt = 0;
-                        int c_red, c_green, c_blue;
+                        int c_red, c_green, c_blue, rgb565;
                         Bitmap bmpa = new Bitmap(800, 601);
                         System.Drawing.Color c;
                         i_poscx = 0; i_poscy = 0;
@@ -608,10 +608,10 @@ namespace MelraLio
                         for (lens = 0; lens + 3 < len; lens += 4)
                         {
                             rccnt = rdata2[lens + 0] + rdata2[lens + 1] * 256;
-                            headlen = rdata2[lens + 2] + rdata2[lens + 3] * 256;
-                            c_blue = (((headlen >> 0) & 31) + 1) * 8 - 1;         // blue
-                            c_green = (((headlen >> 5) & 63) + 1) * 4 - 1;        // green
-                            c_red = (((headlen >> 11) & 31) + 1) * 8 - 1;         // red
+                            rgb565 = rdata2[lens + 2] + rdata2[lens + 3] * 256;
+                            c_blue = (((rgb565 >> 0) & 31) + 1) * 8 - 1;         // blue
+                            c_green = (((rgb565 >> 5) & 63) + 1) * 4 - 1;        // green
+                            c_red = (((rgb565 >> 11) & 31) + 1) * 8 - 1;         // red
                             c_blue *= 2;
                             if (c_blue > 255) c_blue = 255;
                             c_green *= 2;
